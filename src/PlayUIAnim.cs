@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class PlayUIAnim : MonoBehaviour {
+	public float delay;
+	// Use this for initialization
+	void Start () {
+	}
+	
+	public void PlayAnim()
+	{
+		// Requires an EasyTween component on this same GameObject.
+		gameObject.GetComponent<EasyTween>().OpenCloseObjectAnimation();
+
+	}
+}
