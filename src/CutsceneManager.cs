@@ -93,7 +93,7 @@ public class CutsceneManager : MonoBehaviour {
 			{
 				gm.player.GetComponent<Invector.CharacterController.vTopDownController>().PauseGame(0);
 				isCutsceneStart = false;
-				StartCoroutine("ShowHint");
+				StartCoroutine("StopCutscene");
 			}
 		}
 	}
