@@ -17,7 +17,12 @@ public static class Scenes
     static GameObject Make(string name, GameObject parent = null, bool active = true, string tag = "Untagged")
     {
         var go = new GameObject(name) { tag = tag };
-        if (parent != null) go.transform.parent = parent.transform;
+        if (parent != null)
+        {
+            go.transform.parent = parent.transform;
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localRotation = Quaternion.identity;
+        }
         go.SetActive(active);
         return go;
     }
