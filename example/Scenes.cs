@@ -27,11 +27,11 @@ public static class Scenes
         return go;
     }
 
-    /// <summary>A panel that EasyTween shows and hides, hidden at first.</summary>
+    /// <summary>A panel that EasyTween shows and hides, hidden at first; one placed shown is open.</summary>
     static GameObject Panel(string name, GameObject parent, bool active = false)
     {
         GameObject go = Make(name, parent, active);
-        go.AddComponent<EasyTween>();
+        go.AddComponent<EasyTween>().opened = active;
         return go;
     }
 
@@ -64,7 +64,7 @@ public static class Scenes
         var hint = hints.AddComponent<hintLoading>();
         hint.hints = new[] { "Stay out of the guards' sight.", "Crouch to slip past a guard's back.", "Cars can be taken at their door." };
         hint.hint_text = Make("HintText", hints);
-        hint.hint_text.AddComponent<Text>();
+        hint.hint_text.AddComponent<Text>().text = hint.hints[0];
         hint.isLinear = true;
         Make("LoadingIcon", loading).AddComponent<RotateLoading>().speed = 150;
         return loading;
@@ -159,7 +159,7 @@ public static class Scenes
         uic.buttonUI_Car = Make("ButtonsUI", uic.vehicleControls, false);
         uic.LevelCompletePanel = Panel("LevelCompletePanel", canvas);
         uic.LevelFailedPanel = Panel("LevelFailedPanel", canvas);
-        uic.PausePanel = Panel("PausePanel", canvas);
+        uic.PausePanel = Panel("PausePanel", canvas, true);
         uic.levelTitle = Panel("LevelTitle", canvas);
         uic.levelTitle.AddComponent<Text>().text = "Level 1";
         uic.Tutorial_Intro_Panel = Panel("TutorialPanel", canvas);
@@ -264,9 +264,9 @@ public static class Scenes
         Box<BoxCollider>(door, new Vector3(2, 2, 2), new Vector3(-2, 1, 0), true);
         var enter = door.AddComponent<EnterCar>();
         enter.carControllers = new[] { carCam };
-        enter.enabledObjects_Enter = new[] { uic.ExitCarDoor_UI };
+        enter.enabledObjects_Enter = new[] { uic.ExitCarDoor_UI, uic.vehicleControls };
         enter.disabledObjects_Enter = new[] { uic.InGameUI, uic.EnterCarDoor_UI };
         enter.enabledObjects_Exit = new[] { uic.InGameUI };
-        enter.disabledObjects_Exit = new[] { uic.ExitCarDoor_UI };
+        enter.disabledObjects_Exit = new[] { uic.ExitCarDoor_UI, uic.vehicleControls };
     }
 }

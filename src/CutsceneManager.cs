@@ -55,7 +55,8 @@ public class CutsceneManager : MonoBehaviour {
 
 	public IEnumerator StopCutscene()
 	{
-		// Reverses PlayCutscene: fades, gives the player camera back and shows the game UI.
+		// Reverses PlayCutscene: fades, gives the player camera back, shows the game UI and hands
+		// control back to the player.
 		uicontroller.FadePanel.GetComponent<EasyTween>().SetAnimatioDuration(.5f);
 		uicontroller.FadePanel.GetComponent<EasyTween>().OpenCloseObjectAnimation();
 
@@ -67,6 +68,7 @@ public class CutsceneManager : MonoBehaviour {
 		uicontroller.FadePanel.GetComponent<EasyTween>().OpenCloseObjectAnimation();
 
 		uicontroller.InGameUI.SetActive(true);
+		gm.player.GetComponent<Invector.CharacterController.vTopDownController>().PauseGame(1);
 	}
 
 	// Update is called once per frame

@@ -252,18 +252,11 @@ public class NPCScript : MonoBehaviour
     public string startAnim = string.Empty;
 
     /// <summary>
-    /// Runs on every hit, even after death; the level-fail and panic steps above the health check
-    /// repeat on each call.
+    /// Runs on every hit, even after death; the panic steps above the health check repeat on each
+    /// call.
     /// </summary>
     public void GetHit(int damage, bool showBlood = true)
     {
-        ////Level failed if ped died
-        if (levelFailIfKilled)
-        {
-            // Level failure is delayed by 1 second through the game manager's coroutine.
-            gameManager.StartCoroutine("LevelFailed", 1f);
-        }
-
         //Alert partners
         if (!partnersAlerted)
         {
@@ -322,6 +315,13 @@ public class NPCScript : MonoBehaviour
         if (hm.health <= 0 && !isDead)
         {
             StopCoroutine("runToSafe"); //Stop all panicing stuff if the enemy is about to die.
+
+            ////Level failed if ped died
+            if (levelFailIfKilled)
+            {
+                // Level failure is delayed by 1 second through the game manager's coroutine.
+                gameManager.StartCoroutine("LevelFailed", 1f);
+            }
 
             isDead = true;
             // Untagging stops tag-based lookups from finding the corpse.

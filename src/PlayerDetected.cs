@@ -106,9 +106,7 @@ public class PlayerDetected : MonoBehaviour
                 parentEnemyObject.GetComponent<Rigidbody>().isKinematic = false;
                 parentEnemyObject.GetComponent<Animator>().SetBool("StartAnim", false);
                 parentEnemyObject.GetComponent<AICharacterControl>().enabled = true;
-                // A camera alert from OnTriggerEnter comes before any linecast, so hit may still
-                // hold no collider here and this throws.
-                parentEnemyObject.GetComponent<AICharacterControl>().target = hit.collider.gameObject.transform;
+                parentEnemyObject.GetComponent<AICharacterControl>().target = playerScript.transform;
                 parentEnemyObject.GetComponent<EnemyAI>().playerDetected = true;
                 parentEnemyObject.GetComponent<EnemyAI>().AlertPartners();
                 parentEnemyObject.GetComponent<NavMeshAgent>().enabled = true;

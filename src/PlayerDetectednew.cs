@@ -100,9 +100,7 @@ public class PlayerDetectednew : MonoBehaviour
                 parentEnemyObject.GetComponent<Rigidbody>().isKinematic = false;
                 parentEnemyObject.GetComponent<Animator>().SetBool("StartAnim", false);
                 parentEnemyObject.GetComponent<AICharacterControl>().enabled = true;
-                // Called from OnTriggerEnter before any linecast, so hit may hold no collider and
-                // this line throws.
-                parentEnemyObject.GetComponent<AICharacterControl>().target = hit.collider.gameObject.transform;
+                parentEnemyObject.GetComponent<AICharacterControl>().target = playerScript.transform;
                 parentEnemyObject.GetComponent<EnemyAI>().playerDetected = true;
                 parentEnemyObject.GetComponent<EnemyAI>().AlertPartners();
                 parentEnemyObject.GetComponent<NavMeshAgent>().enabled = true;

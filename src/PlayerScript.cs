@@ -146,9 +146,9 @@ public class PlayerScript : MonoBehaviour {
 			gameObject.transform.LookAt(saz.currentTarget.transform);
 
 			// After LookAt, a target yaw within 90 degrees of the player's means it faces away:
-			// knockout, else counter. Raw 0-360 values are compared. Player 100 and target 30
-			// gives a knockout.
-			if(saz.currentTarget.transform.localEulerAngles.y <= transform.localEulerAngles.y + 90f && saz.currentTarget.transform.localEulerAngles.y >= transform.localEulerAngles.y - 90f) {
+			// knockout, else counter. The wrapped difference is compared, so player 347 and
+			// target 5 gives a knockout.
+			if(Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, saz.currentTarget.transform.localEulerAngles.y)) <= 90f) {
 
 				KnockOutAttackStart();
 			}
@@ -170,7 +170,7 @@ public class PlayerScript : MonoBehaviour {
 
 			gameObject.transform.LookAt(saz.currentTarget.transform);
 			
-			if(saz.currentTarget.transform.localEulerAngles.y <= transform.localEulerAngles.y + 90f && saz.currentTarget.transform.localEulerAngles.y >= transform.localEulerAngles.y - 90f) {
+			if(Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, saz.currentTarget.transform.localEulerAngles.y)) <= 90f) {
 				InterrogateAttackStart();
 			}
 		}

@@ -15,6 +15,7 @@ public class loading : MonoBehaviour
 
 	private void Start()
 	{
+		Time.timeScale = 1f;
 		// With selectionshow set, the intro is skipped and level selection opens directly.
 		if (!MainMenuController.selectionshow)
 		{

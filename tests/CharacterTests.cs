@@ -219,7 +219,7 @@ public class CharacterTests : GameTest
     }
 
     [Fact]
-    public void J19_ACameraOrARunningWitnessFailsTheLevel()
+    public void J19_ACameraSendsItsGuardAndFailsTheLevelAsDoesARunningWitness()
     {
         NPCScript witness = null;
         Level(() =>
@@ -229,8 +229,12 @@ public class CharacterTests : GameTest
             cam.AddComponent<MeshCollider>().isTrigger = true;
             cam.transform.localScale = new Vector3(4, 4, 4);
             var eye = cam.AddComponent<PlayerDetectednew>();
-            (eye.parentEnemyObject, eye.visionType, eye.caughtText) = (cam, PlayerDetectednew.VisionType.Camera, Make("CameraCaught"));
+            (eye.parentEnemyObject, eye.visionType, eye.caughtText) = (Find("Guard"), PlayerDetectednew.VisionType.Camera, Make("CameraCaught"));
             eye.caughtText.SetActive(false);
+            GameObject oldCam = Make("OldCam", new Vector3(20, 0, 0));
+            oldCam.AddComponent<AudioSource>();
+            var oldEye = Trigger<PlayerDetected>(oldCam, 4);
+            (oldEye.parentEnemyObject, oldEye.visionType, oldEye.caughtText) = (Scenes.Guard("Watchman", new Vector3(20, 0, -10), Gm), PlayerDetected.VisionType.Camera, eye.caughtText);
             witness = Npc("Witness", new Vector3(30, 0, 0));
             GameObject sight = Make("WitnessSight", new Vector3(0, 1, 3), parent: witness.gameObject);
             sight.layer = Physics.IgnoreRaycastLayer;
@@ -247,6 +251,9 @@ public class CharacterTests : GameTest
         Assert.NotNull(Find("CameraCaught"));
         Assert.True(Get<AudioSource>("SecurityCam").isPlaying);
         Assert.False(Get<MeshCollider>("SecurityCam").enabled);
+        Assert.Null(Find("OldCam"));
+        Assert.All(new[] { "Guard", "Watchman" }, name => Assert.Equal("Player", Target(name).name));
+        Assert.True(Get<EnemyAI>("Watchman").playerDetected && Get<EnemyAI>("Guard").playerDetected);
         Run(1);
         Assert.NotNull(Find("LevelFailedPanel"));
 

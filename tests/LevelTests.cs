@@ -35,7 +35,6 @@ public class LevelTests : GameTest
     {
         Level();
         var player = Get<vTopDownController>("Player");
-        Find("PausePanel").SetActive(false);
         GameObject carCam = Gm.car_Cam;
         carCam.SetActive(true);
         Ui.PauseGame();
@@ -95,16 +94,22 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J11_KillingAProtectedPedestrianFailsTheLevel()
+    public void J11_KillingAProtectedPedestrianFailsTheLevelOnce()
     {
         NPCScript npc = null;
         Level(() => npc = Npc("Victim", new Vector3(5, 0, 0)));
         Gm.death = true;
         npc.levelFailIfKilled = true;
+        npc.GetHit(50, false);
+        Run(1.1f);
+        Assert.Null(Find("LevelFailedPanel"));
+        npc.GetHit(1000, false);
         npc.GetHit(1000, false);
         Run(0.9f);
         Assert.Null(Find("LevelFailedPanel"));
         Run(0.2f);
+        Assert.NotNull(Find("LevelFailedPanel"));
+        Run(1);
         Assert.NotNull(Find("LevelFailedPanel"));
         Assert.Null(Find("InGameUI"));
         Assert.Equal(0f, Get<vTopDownController>("Player").timeScale);
@@ -168,10 +173,13 @@ public class LevelTests : GameTest
         Assert.True(before == null);
         Assert.NotNull(Find("GameManager"));
         MainMenuController.selectionshow = true;
+        Ui.PauseGame();
         Ui.GoToMainMenu();
         Step();
         Assert.Equal(0, Application.loadedLevel);
         Assert.False(MainMenuController.selectionshow);
+        Run(15);
+        Assert.NotNull(Find("MMPanel"));
     }
 
     [Fact]

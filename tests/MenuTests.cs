@@ -41,6 +41,7 @@ public class MenuTests : GameTest
         Load(0, Scenes.Menu);
         Step();
         Assert.NotNull(Find("LSPanel"));
+        Assert.Null(Find("FadePanel"));
         Assert.Null(Find("Disclaimer"));
         Assert.Null(Find("Intro"));
     }
@@ -138,7 +139,7 @@ public class MenuTests : GameTest
         Menu.LoadLevel(1);
         Assert.Contains("Ad: Unity Ads (none shown)", UnityHost.Log);
         Run(1.5f);
-        Assert.NotNull(Find("Loading"));
+        Assert.NotEmpty(Get<Text>("HintText").text);
         float angle = Find("LoadingIcon").transform.localEulerAngles.z;
         Run(1);
         Assert.NotEqual(angle, Find("LoadingIcon").transform.localEulerAngles.z);

@@ -293,6 +293,8 @@ public class MissionTests : GameTest
         Assert.NotNull(Find("Poi"));
         Assert.NotNull(Find("Spark"));
         Assert.False(Get<MoveMe>("Mover").enabled);
+        Run(5);
+        Assert.NotNull(Find("Poi2"));
 
         player.transform.position = new Vector3(40, 0, 0);
         Run(2.6f);
@@ -314,7 +316,7 @@ public class MissionTests : GameTest
         Assert.Null(Find("DirectorCam"));
         Assert.True(Gm.player_Cam.GetComponent<Camera>().enabled);
         Assert.NotNull(Find("InGameUI"));
-        Assert.Equal(0f, player.GetComponent<vTopDownController>().timeScale);
+        Assert.Equal(1f, player.GetComponent<vTopDownController>().timeScale);
     }
 
     [Fact]
@@ -375,7 +377,7 @@ public class MissionTests : GameTest
             on.activate.enabled = false;
             Panel("Badge").AddComponent<PlayUIAnim>();
         });
-        static GameObject Panel(string name) { GameObject p = Make(name); p.AddComponent<EasyTween>(); return p; }
+        static GameObject Panel(string name) { GameObject p = Make(name); p.AddComponent<EasyTween>().opened = true; return p; }
         Run(1);
         Assert.True(Get<Animator>("ParadeCar").GetCurrentAnimatorStateInfo(0).IsName("Drive"));
         Assert.Equal(new Vector3(0, 0, -2), Find("Slider").transform.position);

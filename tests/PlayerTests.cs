@@ -73,11 +73,12 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void J15_KnockoutFromBehindHoldsInputForFiveSeconds()
+    public void J15_KnockoutFromBehindAcrossNorthHoldsInputForFiveSeconds()
     {
         Level();
         GameObject guard = Find("Guard");
-        guard.transform.position = new Vector3(0, 0, 1.5f);
+        guard.transform.position = new Vector3(-0.35f, 0, 1.5f);
+        guard.transform.eulerAngles = new Vector3(0, 5, 0);
         Run(0.04f);
         PlayerScript p = Player;
         Assert.Same(guard, p.saz.currentTarget);

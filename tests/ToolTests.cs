@@ -10,10 +10,14 @@ public class ToolTests : GameTest
         Load(1, () => Make("Pool").AddComponent<Pool>());
         var pool = Get<Pool>("Pool");
         GameObject bullet = Make("Bullet");
+        bullet.AddComponent<Animator>();
         pool.CreatePool(bullet, 2);
         GameObject first = pool.GetObject(), second = pool.GetObject();
         Assert.True(first.activeSelf && second.activeSelf);
         Assert.NotSame(first, second);
+        first.GetComponent<Animator>().SetBool("Hit", true);
+        Assert.False(second.GetComponent<Animator>().GetBool("Hit"));
+        Assert.False(bullet.GetComponent<Animator>().GetBool("Hit"));
         Assert.Null(pool.GetObject());
         Object.Destroy(first);
         Step();

@@ -25,6 +25,7 @@ public class VehicleTests : GameTest
         Assert.True(car.GetComponent<VehicleController>().enabled);
         Assert.False(car.GetComponent<NavMeshObstacle>().enabled);
         Assert.Null(Find("InGameUI"));
+        Assert.NotNull(Find("VehicleControls"));
         Assert.False(Gm.player_Cam.GetComponent<Camera>().enabled);
 
         Get<CarDoorButton>("ExitCarDoor").enterexit(false);
@@ -37,6 +38,7 @@ public class VehicleTests : GameTest
         Assert.True(car.GetComponent<Rigidbody>().isKinematic);
         Assert.False(car.GetComponent<VehicleController>().enabled);
         Assert.NotNull(Find("InGameUI"));
+        Assert.Null(Find("VehicleControls"));
         Assert.True(Gm.player_Cam.GetComponent<Camera>().enabled);
     }
 

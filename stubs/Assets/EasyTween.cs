@@ -6,9 +6,15 @@ public class EasyTween : MonoBehaviour
 {
     public float animationDuration = 1f;
     public bool unscaledTime;
+    /// <summary>Open or closed as the scene places it; a SetActive from elsewhere leaves it.</summary>
+    public bool opened;
 
-    /// <summary>Flips the panel between shown and hidden, starting from the object's activeSelf.</summary>
-    public void OpenCloseObjectAnimation() => gameObject.SetActive(!gameObject.activeSelf);
+    /// <summary>Flips the open state and shows or hides the panel to match.</summary>
+    public void OpenCloseObjectAnimation()
+    {
+        opened = !opened;
+        gameObject.SetActive(opened);
+    }
 
     public void SetAnimatioDuration(float duration) => animationDuration = duration;
 

@@ -8,7 +8,7 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour { }
 
-    public enum LightShadows { None, Hard, Soft }
+    public enum LightShadows { None, Soft }
 
     public class Light : Behaviour
     {
@@ -77,8 +77,6 @@ namespace UnityEngine
         {
             if (CanPlay()) played.Add(clip);
         }
-
-        public void Stop() => isPlaying = false;
     }
 
     public struct AnimatorStateInfo

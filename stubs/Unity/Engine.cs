@@ -40,11 +40,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time => (float)Engine.time;
-        public static float unscaledTime => (float)Engine.realtime;
-        public static float realtimeSinceStartup => (float)Engine.realtime;
-        public static int frameCount => Engine.frame;
     }
 
     /// <summary>The engine's state and loop; all static, as one player runs one game.</summary>
@@ -211,7 +207,6 @@ namespace UnityEngine
             Input.keysDown.UnionWith(Input.pending);
             Input.pending.Clear();
             realtime += frameTime;
-            Time.unscaledDeltaTime = frameTime;
             double scaled = (double)frameTime * Time.timeScale;
             time += scaled;
             StartPending();
@@ -343,12 +338,15 @@ namespace UnityEngine
                 }
         }
 
-        /// <summary>Copies the fields; references into the copied hierarchy point to the copy.</summary>
+        /// <summary>
+        /// Copies what is serialized (public fields, [SerializeField]); private runtime state starts
+        /// fresh. References into the copied hierarchy point to the copy.
+        /// </summary>
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized) f.SetValue(to, Remap(f.GetValue(from), map));
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized) f.SetValue(to, Remap(f.GetValue(from), map));
         }
 
         static object Remap(object value, Dictionary<Object, Object> map)

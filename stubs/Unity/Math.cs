@@ -1,5 +1,5 @@
-// Stand-in for Unity (UnityEngine): Vector3, Quaternion, Color and Random with Unity's conventions
-// (left-handed, Y up, Z forward, Euler angles applied in the order Z, X, Y).
+// Stand-in for Unity (UnityEngine): Vector3, Quaternion, Color, Random and Mathf with Unity's
+// conventions (left-handed, Y up, Z forward, Euler angles applied in the order Z, X, Y).
 using System;
 
 namespace UnityEngine
@@ -9,7 +9,6 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0f) { }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
@@ -145,5 +144,19 @@ namespace UnityEngine
         public static int Range(int min, int max) => max <= min ? min : source.Next(min, max);
 
         public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
+    }
+
+    public static class Mathf
+    {
+        public static float Abs(float f) => Math.Abs(f);
+
+        /// <summary>The shortest turn from current to target in degrees, in (-180, 180].</summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = (target - current) % 360f;
+            if (d > 180f) d -= 360f;
+            else if (d <= -180f) d += 360f;
+            return d;
+        }
     }
 }

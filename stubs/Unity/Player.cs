@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, K = 107 }
+    public enum KeyCode { None = 0, Escape = 27, K = 107 }
 
     public static class Input
     {
