@@ -244,7 +244,7 @@ public static class Scenes
         GameObject cash = Make("Cash");
         cash.transform.position = new Vector3(0, 0, -5);
         Box<BoxCollider>(cash, Vector3.one, new Vector3(0, 0.5f, 0), true);
-        cash.AddComponent<AudioSource>();
+        cash.AddComponent<AudioSource>().clip = new AudioClip("coin", 1f);
         cash.AddComponent<MoneyScript>().amount = 100;
 
         // The player's car, with EnterCar on its door trigger

@@ -8,7 +8,7 @@ public class AnimatorObj : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		StartCoroutine("Enable_anim", 11f);
+		StartCoroutine("Enable_anim", 11);
 	}
 	
 	public IEnumerator Enable_anim(int time)

@@ -8,7 +8,7 @@ public class Animatornew : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		StartCoroutine("Enable_anim", 2f);
+		StartCoroutine("Enable_anim", 2);
 	}
 	
 	public IEnumerator Enable_anim(int time)

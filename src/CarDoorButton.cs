@@ -44,8 +44,9 @@ public class CarDoorButton : MonoBehaviour {
 				Destroy(currentCar.transform.parent.GetComponent<TSSimpleCar>());
 				Destroy(currentCar.transform.parent.GetComponent<TSTrafficAI>());
 				Destroy(currentCar.transform.parent.GetComponent<TSNavigation>());
-				Destroy(currentCar.transform.parent.GetComponent<TSAntiRollBar>());
-				Destroy(currentCar.transform.parent.GetComponent<TSAntiRollBar>());
+				// Destroy waits for the end of the frame, so each anti-roll bar is taken from the list.
+				foreach (TSAntiRollBar antiRollBar in currentCar.transform.parent.GetComponents<TSAntiRollBar>())
+					Destroy(antiRollBar);
 
 				currentCar.transform.parent.GetComponent<EVP.VehicleController>().enabled = true;
 

@@ -5,9 +5,8 @@ public class CarOn : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		// Runs the game twelve times faster; scaled WaitForSeconds delays finish sooner, while
-		// AutoType's realtime typing does not.
-		Time.timeScale = 12f;
+		// Sets game time running at normal speed.
+		Time.timeScale = 1f;
 	}
 	// Update is called once per frame
 	void Update () {

@@ -25,7 +25,7 @@ public class CutScene : MonoBehaviour {
 	void OnTriggerEnter (Collider col) {
 
 		if (col.tag == "Player"){
-			StartCoroutine("Cutscene",5f);}
+			StartCoroutine("Cutscene",5);}
 	}
 
 

@@ -14,7 +14,7 @@ public class CutScenehelicopter : MonoBehaviour {
 	void OnTriggerEnter (Collider col) {
 	
 		if (col.tag == "Player"){
-			StartCoroutine("Cutscene",5f);}
+			StartCoroutine("Cutscene",5);}
 	}
 
 

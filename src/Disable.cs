@@ -10,7 +10,7 @@ public class Disable : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		StartCoroutine("Disable_On", 5f);
+		StartCoroutine("Disable_On", 5);
 	}
 	
 	public IEnumerator Disable_On(int delay)

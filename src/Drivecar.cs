@@ -7,7 +7,7 @@ public class Drivecar : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		StartCoroutine("driveCar", 2f);
+		StartCoroutine("driveCar", 2);
 	}
 
 	public IEnumerator driveCar(int delay)

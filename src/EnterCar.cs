@@ -27,7 +27,7 @@ public class EnterCar : MonoBehaviour
 
 
     /// <summary>
-    /// A "PlayerCar" collider also shows the door button, but only "Player" hides it again on exit.
+    /// A "Player" or "PlayerCar" collider shows the door button and hides it again on exit.
     /// </summary>
     public void OnTriggerEnter(Collider col)
     {
@@ -42,7 +42,7 @@ public class EnterCar : MonoBehaviour
 
     public void OnTriggerExit(Collider col)
     {
-        if (col.gameObject.CompareTag("Player") )
+        if (col.gameObject.CompareTag("Player") || col.gameObject.CompareTag("PlayerCar"))
         {
             uicontroller.EnterCarDoor_UI.SetActive(false);
             uicontroller.EnterCarDoor_UI.GetComponent<CarDoorButton>().currentCar = null;
@@ -65,7 +65,7 @@ public class EnterCar : MonoBehaviour
     {
         if (enter == true)
         {
-            // Both branches disable the obstacle; nothing here turns it back on.
+            // The obstacle is off while driving and back on once the car is parked.
             transform.root.GetComponent<UnityEngine.AI.NavMeshObstacle>().enabled = false;
             gm.player.SetActive(false);
             gm.player_Cam.GetComponent<Camera>().enabled = false;
@@ -101,7 +101,7 @@ public class EnterCar : MonoBehaviour
         }
         else
         {
-            transform.root.GetComponent<UnityEngine.AI.NavMeshObstacle>().enabled = false;
+            transform.root.GetComponent<UnityEngine.AI.NavMeshObstacle>().enabled = true;
             // Player is reactivated before the player camera is re-enabled at the end of this
             // branch.
             gm.player.SetActive(true);

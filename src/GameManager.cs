@@ -167,9 +167,9 @@ public class GameManager : MonoBehaviour
  
         yield return new WaitForSeconds(delay);
 
-        // On foot only the character motor is frozen; in a car the whole game is paused with
-        // timeScale 0.
-        if (player)
+        // On foot only the character motor is frozen; in a car, where the player object is
+        // inactive, the whole game is paused with timeScale 0.
+        if (player && player.activeInHierarchy)
         {
             Debug.Log("player");
             player.GetComponent<Invector.vThirdPersonMotor>().timeScale = 0;
@@ -190,13 +190,13 @@ public class GameManager : MonoBehaviour
 	/// Runs the failure flow once for death and, separately, for end; end is cleared first so a
 	/// death does not repeat it.
 	/// </summary>
-	public IEnumerator LevelFailed(int delay)
+	public IEnumerator LevelFailed(float delay)
 	{
 		yield return new WaitForSeconds(delay);
 
 		if (death) {
             end = false;
-            if (player)
+            if (player && player.activeInHierarchy)
             {
                 player.GetComponent<Invector.vThirdPersonMotor>().timeScale = 0;
             }

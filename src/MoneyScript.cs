@@ -14,8 +14,8 @@ public class MoneyScript : MonoBehaviour
     }
 
     /// <summary>
-    /// AddCash runs before the object is destroyed; the sound starts on an object destroyed the
-    /// same frame.
+    /// AddCash runs before the object is destroyed; the sound plays from a one-shot source of its
+    /// own, so it outlives the pickup.
     /// </summary>
     void OnTriggerEnter(Collider col)
     {
@@ -23,7 +23,7 @@ public class MoneyScript : MonoBehaviour
         if (col.gameObject.CompareTag("Player"))
         {
             gm.AddCash(amount);
-            gameObject.GetComponent<AudioSource>().Play();
+            AudioSource.PlayClipAtPoint(gameObject.GetComponent<AudioSource>().clip, transform.position);
 
             Destroy(gameObject);
         }

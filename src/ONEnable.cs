@@ -4,7 +4,8 @@ public class ONEnable : MonoBehaviour {
     public ObjON activate;   
     public void OnEnter()
     {
-        // Only enables the ObjON component. Activate is not called here.
+        // Enables the ObjON component and shows and hides its objects.
         activate.enabled = true;
+        activate.Activate();
     }
 }

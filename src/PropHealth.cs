@@ -21,7 +21,7 @@ public class PropHealth : MonoBehaviour {
 	{
 		 
 		// Only colliders two levels under an object named "baton_weapon" count as baton hits.
-		if( col.transform.parent.transform.parent.name.Contains("baton_weapon") == true && isDestroyed == false) {
+		if( col.transform.parent != null && col.transform.parent.transform.parent != null && col.transform.parent.transform.parent.name.Contains("baton_weapon") == true && isDestroyed == false) {
 			if(propHealth > 1)
 			{
 				// Starting at 3, hits one to four leave 2.5, 2, 1.5 and 1, and the fifth hit

@@ -55,17 +55,18 @@ public class UIController : MonoBehaviour {
 
 	/// <summary>
 	/// Each OpenCloseObjectAnimation call flips a panel, so the second call on levelTitle hides the
-	/// title it opened five seconds before.
+	/// title it opened five seconds before. The waits are in real time, as the level opens with game
+	/// time stopped.
 	/// </summary>
 	public IEnumerator StartingShashka(){
 		 
 		levelTitle.GetComponent<EasyTween> ().OpenCloseObjectAnimation ();
 
-		yield return new WaitForSeconds (5);
+		yield return new WaitForSecondsRealtime (5);
 
 		levelTitle.GetComponent<EasyTween> ().OpenCloseObjectAnimation ();
 
-		yield return new WaitForSeconds (5);
+		yield return new WaitForSecondsRealtime (5);
 		FadePanel.GetComponent<EasyTween> ().OpenCloseObjectAnimation ();
 		Tutorial_Intro_Panel.GetComponent<EasyTween> ().OpenCloseObjectAnimation ();
 	}

@@ -28,12 +28,13 @@ public class WeaponManagerScript : MonoBehaviour {
 		
 		RaycastHit hit;
 		// Casts a 0.1-radius sphere up to 100 units from the weapon's own position along its
-		// forward axis.
-		if(Physics.SphereCast(weapons[currentWeapon].transform.position, 0.1f, weapons[currentWeapon].transform.forward, out hit, 100f)) {
+		// forward axis. A miss while a captive or enemy is in aim clears it as a hit on an
+		// untagged object does.
+		if(Physics.SphereCast(weapons[currentWeapon].transform.position, 0.1f, weapons[currentWeapon].transform.forward, out hit, 100f) || lookingAtCaptive || lookingAtEnemy) {
 			
 			// Captive tags are tested before enemy tags, so a tag in both lists counts as a
 			// captive.
-			if(captiveTags.Contains(hit.collider.tag) == true) {
+			if(hit.collider != null && captiveTags.Contains(hit.collider.tag) == true) {
 
 				if(lookingAtEnemy == true)
 					lastTarget = null;
@@ -50,7 +51,7 @@ public class WeaponManagerScript : MonoBehaviour {
 					hit.transform.GetComponent<NPCScript>().StartPanicAfraid();
 				}
 			}
-			else if(enemyTags.Contains (hit.collider.tag) == true ) {
+			else if(hit.collider != null && enemyTags.Contains (hit.collider.tag) == true ) {
 
 				// Switching from a captive to an enemy cancels the pending wait and calls OutOfAim
 				// on the captive before lastTarget is replaced.

@@ -4,9 +4,9 @@ public class throw_Item : MonoBehaviour
 {
 	private void Start()
 	{
-		// One force along world axes at spawn. Default ForceMode.Force applies it for a single
-		// physics step.
-		GetComponent<Rigidbody>().AddForce(0.5f, 0f, 10f);
+		// One impulse along world axes at spawn, so the item leaves at once with that velocity per
+		// unit mass.
+		GetComponent<Rigidbody>().AddForce(0.5f, 0f, 10f, ForceMode.Impulse);
 	}
 
 	private void Update()

@@ -18,16 +18,13 @@ public class LevelTests : GameTest
         Assert.NotNull(Find("LevelTitle"));
         Run(5.05f);
         Assert.Equal(Color.white, RenderSettings.ambientLight);
+        Assert.Null(Find("LevelTitle"));
         Run(0.1f);
         Assert.Equal(Color.grey, RenderSettings.ambientLight);
-        Assert.NotNull(Find("LevelTitle"));
-
-        Ui.ResumeGame();
-        Run(5.1f);
-        Assert.Null(Find("LevelTitle"));
         Assert.Null(Find("TutorialPanel"));
         Run(5);
         Assert.NotNull(Find("TutorialPanel"));
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]
@@ -55,10 +52,12 @@ public class LevelTests : GameTest
     public void J9_CashPickupAddsToTheCashText()
     {
         Level();
+        AudioClip coin = Get<AudioSource>("Cash").clip;
         Find("Player").transform.position = new Vector3(0, 0, -5);
         Run(0.1f);
         Assert.Equal("100$", Get<Text>("CashText").text);
         Assert.Null(Find("Cash"));
+        Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => a.isPlaying && a.clip == coin);
     }
 
     [Fact]
@@ -80,7 +79,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void J10_UnlockingOnlyGoesUpAndStopsAtSceneTen()
+    public void J10_UnlockingOnlyGoesUpAndStopsAtSceneTenAndInACarTheGamePauses()
     {
         PlayerPrefs.SetInt("LevelsUnlocked", 5);
         Level();
@@ -89,8 +88,13 @@ public class LevelTests : GameTest
         PlayerPrefs.SetInt("LevelsUnlocked", 1);
         Load(10, Scenes.Level);
         Step();
-        Ui.LevelComplete();
+        Ui.ResumeGame();
+        Gm.player.SetActive(false);
+        Gm.LevelComplete_Direct(0);
+        Run(0.1f);
         Assert.Equal(1, PlayerPrefs.GetInt("LevelsUnlocked"));
+        Assert.NotNull(Find("LevelCompletePanel"));
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]

@@ -148,6 +148,9 @@ public class MissionTests : GameTest
             prop = Trigger<PropHealth>(crate, 1);
             (prop.propHealth, prop.enabledObjects, prop.disabledObjects) = (3, new[] { Hidden("Splinters") }, new[] { Make("Whole") });
             Make("radarSprite", parent: crate).AddComponent<SpriteRenderer>();
+            GameObject stray = Make("Stray", new Vector3(10, 0, 0));
+            stray.AddComponent<Rigidbody>().isKinematic = true;
+            stray.AddComponent<BoxCollider>().isTrigger = true;
         });
         for (int hit = 1; hit <= 6; hit++)
         {
@@ -375,6 +378,7 @@ public class MissionTests : GameTest
             var on = Make("Switch").AddComponent<ONEnable>();
             on.activate = Make("Lights").AddComponent<ObjON>();
             on.activate.enabled = false;
+            (on.activate.Smry, on.activate.POI, on.activate.Smry1, on.activate.Smry2) = (Hidden("LitSign"), Hidden("LitPoi"), Make("DarkSign"), Make("DarkPoi"));
             Panel("Badge").AddComponent<PlayUIAnim>();
         });
         static GameObject Panel(string name) { GameObject p = Make(name); p.AddComponent<EasyTween>().opened = true; return p; }
@@ -392,14 +396,15 @@ public class MissionTests : GameTest
         Assert.True(Get<Animator>("ParadeCar").GetCurrentAnimatorStateInfo(0).IsName(""));
         Get<ONEnable>("Switch").OnEnter();
         Assert.True(Get<ObjON>("Lights").enabled);
+        Assert.True(Find("LitSign") && Find("LitPoi") && !Find("DarkSign") && !Find("DarkPoi"));
         Get<PlayUIAnim>("Badge").PlayAnim();
         Assert.Null(Find("Badge"));
 
+        Time.timeScale = 0;
         Vector3 stopped = Find("Slider").transform.position;
         Make("Booster").AddComponent<CarOn>();
-        Step();
-        Assert.Equal(12f, Time.timeScale);
         Run(1);
-        Assert.Equal(stopped, Find("Slider").transform.position);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.NotEqual(stopped, Find("Slider").transform.position);
     }
 }

@@ -186,6 +186,12 @@ public class PlayerTests : GameTest
         Run(0.1f);
         manager.Fire();
         Assert.Equal(70, player.GetComponent<vTopDownController>().currentHealth);
+
+        player.transform.position = guard.transform.position = captive.transform.position = new Vector3(60, 0, 60);
+        Run(0.1f);
+        manager.Fire();
+        Assert.Equal(70, player.GetComponent<vTopDownController>().currentHealth);
+        Assert.False(manager.lookingAtEnemy);
     }
 
     [Fact]

@@ -130,6 +130,6 @@ public class VehicleTests : GameTest
         Assert.Equal(0, lamp.layer);
         Assert.False(lamp.isStatic);
         Assert.Single(Object.FindObjectsOfType<Rigidbody>(), r => r.name == "Bus");
-        Assert.Equal(0.2f, Find("Crate").transform.position.z, 2);
+        Assert.Equal(10f, Find("Crate").transform.position.z, 2);
     }
 }

@@ -232,7 +232,7 @@ namespace LHToolkit
                 // order.
                 foreach (ActivateFunctions f in activateFunctions)
                 {
-                    if (f.Reciever && f.FunctionName != null)
+                    if (f.Reciever && !string.IsNullOrEmpty(f.FunctionName))
                     {
                         f.Reciever.SendMessage(f.FunctionName);
                     }
@@ -323,7 +323,7 @@ namespace LHToolkit
             EnableOtherGUI();
             // The string overload runs a GameManager coroutine by name with 1 as its argument, so
             // the method name must match exactly.
-            gameManager.StartCoroutine("LevelComplete", 1f); 
+            gameManager.StartCoroutine("LevelComplete", 1); 
         }
         public void LevelFail()
         {

@@ -49,7 +49,9 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public AudioClip(string name) { this.name = name; }
+        public float length { get; }
+
+        public AudioClip(string name, float length = 0f) { this.name = name; this.length = length; }
     }
 
     /// <summary>Plays nothing; keeps what it was asked to play.</summary>
@@ -76,6 +78,17 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
             if (CanPlay()) played.Add(clip);
+        }
+
+        /// <summary>Plays the clip from a new object at the position, destroyed when the clip ends.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var go = new GameObject("One shot audio");
+            go.transform.position = position;
+            var source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Destroy(go, clip.length);
         }
     }
 

@@ -47,7 +47,7 @@ namespace UnityEngine
     static class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Object> destroyQueue = new List<Object>();
+        internal static readonly List<(Object obj, double due)> destroyQueue = new List<(Object, double)>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour owner, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
@@ -70,9 +70,10 @@ namespace UnityEngine
             var ps = method.GetParameters();
             if (ps.Length == 0) return null;
             Type t = ps[0].ParameterType;
-            if (value == null || t.IsInstanceOfType(value))
-                return new[] { value ?? (t.IsValueType ? Activator.CreateInstance(t) : null) };
-            return new[] { Convert.ChangeType(value, t) };
+            // A value of another type, a float for an int among them, is refused as the player refuses it.
+            if (value != null && !t.IsInstanceOfType(value))
+                throw new ArgumentException("Failed to call function " + method.Name + " of class " + method.DeclaringType.Name + ": the wrong parameter type");
+            return new[] { value ?? (t.IsValueType ? Activator.CreateInstance(t) : null) };
         }
 
         /// <summary>Calls a message method if the script has one; a thrown exception is logged, as Unity does.</summary>
@@ -88,6 +89,10 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
+            }
+            catch (ArgumentException e)
+            {
+                Debug.LogError(e.Message);
             }
             return true;
         }
@@ -246,9 +251,9 @@ namespace UnityEngine
 
         static void DestroyQueued()
         {
-            var queue = destroyQueue.ToList();
-            destroyQueue.Clear();
-            foreach (Object o in queue)
+            var queue = destroyQueue.Where(d => d.due <= time).ToList();
+            destroyQueue.RemoveAll(d => d.due <= time);
+            foreach (Object o in queue.Select(d => d.obj))
             {
                 if (o is GameObject go) DestroyNow(go);
                 else if (o is Component c && !(c is Transform) && !c.destroyed)

@@ -25,10 +25,10 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, Quaternion.identity);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Clone(original, position, rotation);
 
-        /// <summary>Destroyed at the end of the frame, as in Unity.</summary>
-        public static void Destroy(Object obj)
+        /// <summary>Destroyed at the end of the frame, or of the first frame t seconds of game time later, as in Unity.</summary>
+        public static void Destroy(Object obj, float t = 0f)
         {
-            if (obj) Engine.destroyQueue.Add(obj);
+            if (obj) Engine.destroyQueue.Add((obj, Engine.time + t));
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -178,7 +178,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 
-        /// <summary>Finds the method whatever its visibility and converts the argument to its parameter's type.</summary>
+        /// <summary>Finds the method whatever its visibility; the argument must be of its parameter's type.</summary>
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var method = Engine.FindMethod(GetType(), methodName);
@@ -187,7 +187,14 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, Engine.Arguments(method, value)), methodName);
+            object[] arguments;
+            try { arguments = Engine.Arguments(method, value); }
+            catch (ArgumentException e)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started! " + e.Message);
+                return null;
+            }
+            return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, arguments), methodName);
         }
 
         public void StopCoroutine(string methodName)

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force }
+    public enum ForceMode { Force, Impulse }
 
     public class Collider : Component
     {
@@ -63,8 +63,9 @@ namespace UnityEngine
         public float mass = 1f;
         public Vector3 velocity;
 
-        /// <summary>A force over one physics step.</summary>
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += force * (Time.fixedDeltaTime / mass);
+        /// <summary>A force over one physics step, or an impulse at once.</summary>
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
+            velocity += force * ((mode == ForceMode.Impulse ? 1f : Time.fixedDeltaTime) / mass);
 
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
     }
