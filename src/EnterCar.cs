@@ -78,7 +78,7 @@ public class EnterCar : MonoBehaviour
             // from the previous parent.
             gm.minimapCam.transform.parent = null;
             gm.minimapCam.transform.parent = car.transform;
-            gm.minimapCam.transform.localPosition = new Vector3(0, 0, 0);
+            gm.minimapCam.transform.localPosition = Vector3.zero;
             // Pitch 90 makes the minimap camera look straight down over the car.
             gm.minimapCam.transform.localEulerAngles = new Vector3(90, 0, 0);
        

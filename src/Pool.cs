@@ -16,7 +16,7 @@ public class Pool : MonoBehaviour
 		this.ObjectToPool = ObjectToPool;
 		for (int i = 0; i < ObjectPool.Length; i++)
 		{
-			ObjectPool[i] = (GameObject)Object.Instantiate(ObjectToPool);
+			ObjectPool[i] = Instantiate(ObjectToPool);
 			ObjectPool[i].SetActive(false);
 		}
 	}
@@ -38,7 +38,7 @@ public class Pool : MonoBehaviour
 				}
 				continue;
 			}
-			ObjectPool[i] = (GameObject)Object.Instantiate(ObjectToPool);
+			ObjectPool[i] = Instantiate(ObjectToPool);
 			ObjectPool[i].SetActive(false);
 		}
 		return null;

@@ -26,7 +26,7 @@ public class PropHealth : MonoBehaviour {
 			{
 				// Starting at 3, hits one to four leave 2.5, 2, 1.5 and 1, and the fifth hit
 				// breaks the prop.
-				propHealth = propHealth + -0.5f;
+				propHealth -= 0.5f;
 				GetComponent<AudioSource>().PlayOneShot(hitSound);
 			}
 			else {

@@ -26,7 +26,7 @@ public class entercar_new : MonoBehaviour
 		if (col.gameObject.CompareTag("Player") || col.gameObject.CompareTag("PlayerCar"))
 		{
 			uicontroller.EnterCarDoor_UI.SetActive(true);
-			uicontroller.EnterCarDoor_UI.GetComponent<CarDoorButton>().currentCar = base.gameObject;
+			uicontroller.EnterCarDoor_UI.GetComponent<CarDoorButton>().currentCar = gameObject;
 		}
 	}
 
@@ -53,7 +53,7 @@ public class entercar_new : MonoBehaviour
 			for (int i = 0; i < CarWheels.Length; i++)
 			{
 				// Removing these components is permanent; exiting never adds them back.
-				Object.Destroy(CarWheels[i].gameObject.GetComponent<TSSimpleCar_Wheel>());
+				Destroy(CarWheels[i].GetComponent<TSSimpleCar_Wheel>());
 			}
 			// The 0.7 s fade matches the wait below, so the swap happens while the screen is
 			// covered. The duration goes back to 3 s afterwards.
@@ -62,8 +62,8 @@ public class entercar_new : MonoBehaviour
 			yield return new WaitForSeconds(0.7f);
 			gm.minimapCam.SetActive(true);
 			uicontroller.FadePanel.GetComponent<EasyTween>().OpenCloseObjectAnimation();
-			gm.player.transform.parent = base.transform;
-			DriveMode(base.transform.parent.gameObject, true);
+			gm.player.transform.parent = transform;
+			DriveMode(transform.parent.gameObject, true);
 			yield return new WaitForSeconds(0.7f);
 			uicontroller.FadePanel.GetComponent<EasyTween>().SetAnimatioDuration(3f);
 			yield break;
@@ -75,7 +75,7 @@ public class entercar_new : MonoBehaviour
 		gm.minimapCam.SetActive(true);
 		uicontroller.FadePanel.GetComponent<EasyTween>().OpenCloseObjectAnimation();
 		gm.player.transform.parent = null;
-		DriveMode(base.transform.parent.gameObject, false);
+		DriveMode(transform.parent.gameObject, false);
 		yield return new WaitForSeconds(0.7f);
 		uicontroller.FadePanel.GetComponent<EasyTween>().SetAnimatioDuration(3f);
 	}
@@ -91,13 +91,13 @@ public class entercar_new : MonoBehaviour
 			gm.player_Cam.GetComponent<Camera>().enabled = false;
 			gm.player_Cam.GetComponent<AudioListener>().enabled = false;
 			gm.car_Cam.SetActive(true);
-			gm.car_Cam.GetComponent<EVP.VehicleCameraController>().target = base.gameObject.transform.parent;
+			gm.car_Cam.GetComponent<EVP.VehicleCameraController>().target = transform.parent;
 			gm.minimapCam.GetComponent<miniCameraScript>().MiniMapTarget = car.transform;
 			// The local position of zero and the 90° pitch put the minimap camera straight down
 			// over the car.
 			gm.minimapCam.transform.parent = null;
 			gm.minimapCam.transform.parent = car.transform;
-			gm.minimapCam.transform.localPosition = new Vector3(0f, 0f, 0f);
+			gm.minimapCam.transform.localPosition = Vector3.zero;
 			gm.minimapCam.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
 			uicontroller.vehicleControls.SetActive(true);
 			uicontroller.InGameUI.SetActive(false);
@@ -105,8 +105,7 @@ public class entercar_new : MonoBehaviour
 			// Enables every script on the car root, including ones that start disabled. Exiting
 			// disables all of them.
 			MonoBehaviour[] scripts = car.GetComponents<MonoBehaviour>();
-			MonoBehaviour[] array = scripts;
-			foreach (MonoBehaviour script in array)
+			foreach (MonoBehaviour script in scripts)
 			{
 				script.enabled = true;
 			}
@@ -126,11 +125,10 @@ public class entercar_new : MonoBehaviour
 			uicontroller.vehicleControls.SetActive(false);
 			uicontroller.InGameUI.SetActive(true);
 			car.GetComponent<Rigidbody>().isKinematic = true;
-			MonoBehaviour[] scripts2 = car.GetComponents<MonoBehaviour>();
-			MonoBehaviour[] array2 = scripts2;
-			foreach (MonoBehaviour script2 in array2)
+			MonoBehaviour[] scripts = car.GetComponents<MonoBehaviour>();
+			foreach (MonoBehaviour script in scripts)
 			{
-				script2.enabled = false;
+				script.enabled = false;
 			}
 			// Turned on only after the car camera is off, so only one AudioListener is active.
 			gm.player_Cam.GetComponent<Camera>().enabled = true;

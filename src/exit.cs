@@ -19,12 +19,12 @@ public class exit : MonoBehaviour
 		// is deferred, so the rest of Start still runs.
 		if (instanc == null)
 		{
-			Object.DontDestroyOnLoad(base.gameObject);
-			instanc = base.gameObject;
+			DontDestroyOnLoad(gameObject);
+			instanc = gameObject;
 		}
 		else
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		if (GameObject.FindGameObjectsWithTag("Player") != null)
 		{
@@ -59,7 +59,7 @@ public class exit : MonoBehaviour
 					Player.GetComponent<vTopDownController>().timeScale = 0f;
 				}
 			}
-			else if ((bool)GameObject.FindGameObjectWithTag("Player"))
+			else if (GameObject.FindGameObjectWithTag("Player"))
 			{
 				Player = GameObject.FindGameObjectWithTag("Player");
 				if (Player.GetComponent<vTopDownController>())
@@ -87,7 +87,7 @@ public class exit : MonoBehaviour
 					Player.GetComponent<vTopDownController>().timeScale = 1f;
 				}
 			}
-			else if ((bool)GameObject.FindGameObjectWithTag("Player"))
+			else if (GameObject.FindGameObjectWithTag("Player"))
 			{
 				Player = GameObject.FindGameObjectWithTag("Player");
 				if (Player.GetComponent<vTopDownController>())

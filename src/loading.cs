@@ -26,7 +26,7 @@ public class loading : MonoBehaviour
 			LevelsUnlocked = PlayerPrefs.GetInt("LevelsUnlocked", 1);
 			disclaimer.SetActive(false);
 			fadePanel.SetActive(false);
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			Mainmenu.SetActive(true);
 			Mainmenu.GetComponent<MainMenuController>().LSPanel.SetActive(true);
 			LevelsUnlocked = PlayerPrefs.GetInt("LevelsUnlocked", 1);
@@ -55,6 +55,6 @@ public class loading : MonoBehaviour
 		yield return new WaitForSeconds(2f);
 		Mainmenu.SetActive(true);
 		StartCoroutine("AdsCall");
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }

@@ -63,8 +63,8 @@ namespace LHToolkit
 
         public void Start()
         {
-            controlsType = ("android");
-            print(("android"));
+            controlsType = "android";
+            print("android");
 
             // Only the first lock component in the order LHLock, LHSafeLock, LHBombLock,
             // LHPanelLock is read. Activate and CheckRequiredTool test in the same order, so keep
@@ -143,7 +143,7 @@ namespace LHToolkit
                 }
                 // The BoxCollider is destroyed even when the animation was already playing. After
                 // that the trigger callbacks stop for this container.
-                Destroy(base.GetComponent<BoxCollider>());
+                Destroy(GetComponent<BoxCollider>());
                 if (GameObject.Find("hint") != null)
                 {
                     GameObject.Find("hint").SetActive(false);
@@ -188,7 +188,7 @@ namespace LHToolkit
                                 Instantiate(lockObj,
                                     new Vector3(activator.transform.position.x,
                                         activator.transform.position.y + 5.0f,
-                                        activator.transform.position.z), Quaternion.identity) as Transform;
+                                        activator.transform.position.z), Quaternion.identity);
                             if (lockInstance.GetComponent<LHLock>())
                             {
                                 lockInstance.GetComponent<LHLock>().lockParent = transform;
