@@ -120,8 +120,8 @@ public class EnterCar : MonoBehaviour
    
             
             car.GetComponent<Rigidbody>().isKinematic = true;
-            MonoBehaviour[] scriptss = car.GetComponents<MonoBehaviour>();
-            foreach (MonoBehaviour script in scriptss)
+            MonoBehaviour[] scripts = car.GetComponents<MonoBehaviour>();
+            foreach (MonoBehaviour script in scripts)
             {
                 script.enabled = false;
             }

@@ -253,11 +253,11 @@ public class MainMenuController : MonoBehaviour
         FindObjectOfType<exit>().Exit();
         ExitBtn.interactable = false;
         // Button is disabled for half a second so repeated taps cannot open the exit prompt twice.
-        Invoke("truing", 0.5f);
+        Invoke("EnableExitButton", 0.5f);
         
 
     }
-    void truing()
+    void EnableExitButton()
     {
         ExitBtn.interactable = true;
     }

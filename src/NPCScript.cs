@@ -28,7 +28,7 @@ public class NPCScript : MonoBehaviour
     NavMeshAgent nma;
     HealthManager hm;
     AICharacterControl aicc;
-    SpriteRenderer[]   s;
+    SpriteRenderer[]   sprites;
 
     public GameObject bloodParticle;
 
@@ -204,7 +204,7 @@ public class NPCScript : MonoBehaviour
         OutOfAim();
 
         //Chose a safe point
-        int ss;
+        int safePointIndex;
          //Checking if safe point array is more than one then select randomly from the safe point
         if (safePoints.Length > 1)
         {
@@ -212,22 +212,22 @@ public class NPCScript : MonoBehaviour
              // never reuse the same spot twice in a row.
              do
              {
-                 ss = Random.Range(0, safePoints.Length); //choose new random save point from the array safe point
-             } while (ss == currentSafePoint);//only assign the new save point if it doesnt exist already
+                 safePointIndex = Random.Range(0, safePoints.Length); //choose new random save point from the array safe point
+             } while (safePointIndex == currentSafePoint);//only assign the new save point if it doesnt exist already
 
-             currentSafePoint = ss;//Assign the last used safe point to the last chosen safe point 
+             currentSafePoint = safePointIndex;//Assign the last used safe point to the last chosen safe point 
          }
          else
          {
              // With exactly one safe point it is always used; with an empty array the index below
              // throws.
-             ss = 0; //if there is only one safe point then this would be the only one chosen
+             safePointIndex = 0; //if there is only one safe point then this would be the only one chosen
          }
         animator.SetBool("PanicStand", false);
         animator.SetBool("PanicAfraid", false);
         // The target is set only after both panic bools are cleared, so the animator leaves the
         // panic states as the agent starts moving.
-        aicc.SetTarget(safePoints[ss]);//aicc is the AI behaviour for the pedestrians, targert is being set from the safe points
+        aicc.SetTarget(safePoints[safePointIndex]);//aicc is the AI behaviour for the pedestrians, targert is being set from the safe points
         // Fixed fleeing speed; the kill path later sets it to 0.
         nma.speed = 1.0f;
     }
@@ -454,14 +454,14 @@ public class NPCScript : MonoBehaviour
                 GetComponent<Rigidbody>().isKinematic = true;
 
             //hide radar sprites since ped is deaD
-            s = gameObject.GetComponentsInChildren<SpriteRenderer>();
-            for (int i = 0; i < s.Length; i++)
+            sprites = gameObject.GetComponentsInChildren<SpriteRenderer>();
+            for (int i = 0; i < sprites.Length; i++)
             {
                 // Only children named exactly "radarSprite" are hidden; other sprites stay
                 // visible.
-                if (s[i].transform.name == "radarSprite")
+                if (sprites[i].transform.name == "radarSprite")
                 {
-                    s[i].transform.gameObject.SetActive(false);
+                    sprites[i].transform.gameObject.SetActive(false);
                 }
             }
 			

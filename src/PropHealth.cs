@@ -8,7 +8,7 @@ public class PropHealth : MonoBehaviour {
 	public float propHealth;
 	public GameObject[] enabledObjects;
 	public GameObject[] disabledObjects;
-	SpriteRenderer[] s;
+	SpriteRenderer[] sprites;
 	public bool isDestroyed;
 
 	public AudioClip hitSound;
@@ -38,9 +38,9 @@ public class PropHealth : MonoBehaviour {
 					disabledObjects[i].SetActive(false);
 				}
 				
-				s = GetComponentsInChildren<SpriteRenderer>();
+				sprites = GetComponentsInChildren<SpriteRenderer>();
 				
-				foreach(SpriteRenderer sr in s){
+				foreach(SpriteRenderer sr in sprites){
 					
 					if(sr.transform.name == "radarSprite") {
 						sr.transform.gameObject.SetActive(false);

@@ -11,16 +11,16 @@ public class exit : MonoBehaviour
 
 	public bool closepanel;
 
-	public static GameObject instanc;
+	public static GameObject instance;
 
 	private void Start()
 	{
 		// The first instance persists across scenes and later copies destroy themselves. Destroy
 		// is deferred, so the rest of Start still runs.
-		if (instanc == null)
+		if (instance == null)
 		{
 			DontDestroyOnLoad(gameObject);
-			instanc = gameObject;
+			instance = gameObject;
 		}
 		else
 		{

@@ -19,7 +19,7 @@ public class loading : MonoBehaviour
 		// With selectionshow set, the intro is skipped and level selection opens directly.
 		if (!MainMenuController.selectionshow)
 		{
-			StartCoroutine(st());
+			StartCoroutine(PlayIntro());
 		}
 		else
 		{
@@ -43,7 +43,7 @@ public class loading : MonoBehaviour
 	/// <summary>
 	/// Intro timeline: 7 s disclaimer, fade, 1 s, fade, 4 s, fade, 2 s, menu, which is 14 s in all.
 	/// </summary>
-	private IEnumerator st()
+	private IEnumerator PlayIntro()
 	{
 		yield return new WaitForSeconds(7f);
 		fadePanel.GetComponent<PlayUIAnim>().PlayAnim();
