@@ -24,8 +24,6 @@ public class WeaponManagerScript : MonoBehaviour {
 	void FixedUpdate()
 	{
 		
-		Vector3 rayOrigin = new Vector3(weapons[currentWeapon].transform.position.x, weapons[currentWeapon].transform.position.y + 0.5f, weapons[currentWeapon].transform.position.z);
-		
 		RaycastHit hit;
 		// Casts a 0.1-radius sphere up to 100 units from the weapon's own position along its
 		// forward axis. A miss while a captive or enemy is in aim clears it as a hit on an
