@@ -20,7 +20,7 @@ public class CarDoorButton : MonoBehaviour {
 			currentCar = GameObject.Find ("GameManager").GetComponent<GameManager> ().currentCar;
 		}
 
-		//Updated Player Car
+		//Player Car
 		if(currentCar.GetComponent<EnterCar>())
 		{
 			// Cars with EnterCar handle entering and leaving themselves.

@@ -40,17 +40,17 @@ public class NPCScript : MonoBehaviour
     public EnableAfter[] instantiateAfter;       //5
     public int[] numberOfEnemies1;
 
-    //Enable another Object on death      --WorkingNow
+    //Enable another Object on death
     public GameObject[] enableObject;
     public EnableAfter[] enableAfter;       //5
     public int[] numberOfEnemies2;
 
-    //Disable another Object on death          --Working Now
+    //Disable another Object on death
     public GameObject[] disableobject;
     public DisableAfter[]  disableAfter;       //5
     public int[] numberOfEnemies4;
 
-    //Update arrow to inbication            -- Not Working  skip this
+    //Update arrow to indication; nothing reads these
     public bool       updateArrow;
     public EnableAfter updateAfter;          // 5
     public int numberOfEnemies3;
